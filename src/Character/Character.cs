@@ -8,6 +8,7 @@ using TypeDefs.Craft;
 
 namespace TypeDefs.Character
 {
+    using Gear = TypeDefs.Craft.Gear;
     /// <summary>
     /// A player's character: base info from CharacterBase, an inventory of move loadouts and gear,
     /// the selected loadout index and the selected skin.

@@ -7,6 +7,7 @@ using TypeDefs.Craft;
 
 namespace TypeDefs.Character
 {
+	using Gear = TypeDefs.Craft.Gear;
 	[Serializable]
 	public class CharacterInventory : Serializable<CharacterInventory>
 	{

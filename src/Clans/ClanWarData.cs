@@ -1,7 +1,5 @@
 using System;
 using TypeDefs.Clans.ClanData;
-using TypeDefs.Common;
-using TypeDefs.MapPoints.Levels;
 using TypeDefs.Utils;
 
 namespace TypeDefs.Clans

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TypeDefs.Common;
 using TypeDefs.Utils;
 
 namespace TypeDefs.Clans

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TypeDefs.Character;
-using TypeDefs.Character.Modifier;
+using static TypeDefs.Character.Modifier;
 using TypeDefs.Combat.Effects;
 using TypeDefs.Utils;
 using static TypeDefs.Character.EValsBase;

@@ -11,6 +11,7 @@ using TypeDefs.Utils;
 
 namespace TypeDefs.Consumables
 {
+	using Gear = TypeDefs.Craft.Gear;
 
 	
 	[Serializable]

@@ -5,13 +5,10 @@ using Random = System.Random;
 using User = TypeDefs.General.User;
 using TypeDefs.Consumables;
 using TypeDefs.Character;
-using Inventory = TypeDefs.Resources.Inventory;
 using Resources = TypeDefs.Resources;
 using Utils = TypeDefs.Utils;
 
-using BattleLogData = TypeDefs.Battle.BattleLogData;
 using TypeDefs.Clans;
-using TypeDefs.God;
 
 namespace TypeDefs.General
 {
@@ -486,7 +483,7 @@ namespace TypeDefs.General
         public long clanUID { get; set; }
         public string clanName { get; set; }
         public Utils.StringPair clanIcon { get; set; }
-        public ClanData.ClanMember.Role clanRole { get; set; }
+        public Clans.ClanData.ClanMember.Role clanRole { get; set; }
 
         public General.UserStats stats { get; set; }
         public List<MigrateCharacterInfo> characters { get; set; }

@@ -9,6 +9,7 @@ using TypeDefs.Consumables;
 using TypeDefs.General;
 
 namespace TypeDefs.General {
+    using Gear = TypeDefs.Craft.Gear;
     public class InventoryEvents {
         public delegate void Inventory_OnRessChange(bool added, Resource res);
         public delegate void Inventory_OnGearChange(bool added, Gear gear);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TypeDefs.Clans.InfoSettings;
-using TypeDefs.Common;
 using TypeDefs.Consumables;
 using TypeDefs.Resources;
 using TypeDefs.Utils;

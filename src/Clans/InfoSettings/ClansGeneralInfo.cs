@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TypeDefs.Common;
 using TypeDefs.Resources;
 using TypeDefs.Utils;
 
