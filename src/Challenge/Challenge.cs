@@ -64,7 +64,7 @@ namespace TypeDefs.Challenge
         }
 
         /// <summary>
-        /// Looks at the next six days only and sets just the start date, never the end time. The
+        /// Looks at the next seven days and sets just the start date, never the end time. The
         /// current day is not checked.
         /// </summary>
         public ChallengeInfo GetNextChallenge()
@@ -75,7 +75,7 @@ namespace TypeDefs.Challenge
 
             info.starTime = DateTime.UtcNow.Date;
 
-            for (int i = 0; i < 6; ++i)
+            for (int i = 0; i < 7; ++i)
             {
                 info.starTime = info.starTime.AddDays(1);
 

@@ -93,10 +93,9 @@ namespace TypeDefs.Character
                 {
                     if (data.ContainsKey(o.Key))
                     {
-                        // An existing key (DMG) takes the other's Modifier by reference, while new
-                        // keys get a copy. Changing DMG through this copy can therefore change the
-                        // source.
-                        data[o.Key] = o.Value;
+                        // An existing key (DMG) takes a copy too, so this copy never shares a
+                        // Modifier with the source.
+                        data[o.Key] = new Modifier(o.Value);
                     }
                     else
                     {

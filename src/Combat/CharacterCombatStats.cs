@@ -82,12 +82,11 @@ namespace TypeDefs.Combat
         {
             if (effectAffect.owner == cc.ID)
             {
-                // Only negative deltas are counted, and they are added as they are, so effect
-                // damage lowers dmgAmount. For example, a delta of -5 takes dmgAmount from 20 to
-                // 15.
+                // Only negative deltas are counted, as damage dealt. For example, a delta of -5
+                // takes dmgAmount from 20 to 25.
                 if (effectAffect.deltaHP < 0)
                 {
-                    dmgAmount += effectAffect.deltaHP;
+                    dmgAmount -= effectAffect.deltaHP;
                 }
             }
         }

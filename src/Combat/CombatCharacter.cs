@@ -335,7 +335,7 @@ namespace TypeDefs.Combat
         }
 
         /// <summary>
-        /// The owner parameter is unused, and aim is this fighter's ID.
+        /// owner is the ID of the fighter whose effect made the change, and aim is this fighter's ID.
         /// </summary>
         public void ApplyEffectAffect(int owner, int deltaHP)
         {
@@ -345,6 +345,7 @@ namespace TypeDefs.Combat
                 onEffectAffect(new EffectAffect
                 {
                     deltaHP = deltaHP,
+                    owner = owner,
                     aim = ID
                 });
             }
@@ -422,8 +423,8 @@ namespace TypeDefs.Combat
         }
 
         /// <summary>
-        /// Unlike RemoveEffect, this skips the OnRemove hooks and does not recalculate damage and
-        /// armour.
+        /// Like RemoveEffect, each removed effect runs its OnRemove hook and damage and armour are
+        /// recalculated. Irremovable effects stay.
         /// </summary>
         public void RemoveAllEffects()
         {
@@ -437,7 +438,9 @@ namespace TypeDefs.Combat
             }
             foreach(Effect e in lst)
             {
+                e.OnRemove();
                 Effects.Remove(e);
+                CalculateDmgAndArmor();
                 if (onRemoveEffect != null)
                 {
                     onRemoveEffect(this, e);
@@ -527,8 +530,7 @@ namespace TypeDefs.Combat
         }
 
         /// <summary>
-        /// The event reports the paid amount as a positive number, while AddMana also reports a
-        /// positive gain.
+        /// The event reports the paid amount as a negative change, and AddMana a positive gain.
         /// </summary>
         public bool PayMana(int mana)
         {
@@ -537,7 +539,7 @@ namespace TypeDefs.Combat
                 state.UpdateMana(-mana);
                 if (onManaChange != null)
                 {
-                    onManaChange(this, mana);
+                    onManaChange(this, -mana);
                 }
                 return true;
             }

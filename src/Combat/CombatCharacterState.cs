@@ -212,8 +212,8 @@ namespace TypeDefs.Combat
 
         /// <summary>
         /// A true result means the effect is rejected, and a null effect is always rejected. When
-        /// the blanket ignore flag is set, a removable effect gets false here, so only the uid
-        /// lists can block it.
+        /// the blanket ignore flag is set, a removable effect is rejected; an irremovable one is
+        /// left to the uid lists.
         /// </summary>
         public bool IgnoreEffect(Effect effect)
         {
@@ -223,11 +223,11 @@ namespace TypeDefs.Combat
             {
                 case EValsBase.Impact.NEGATIVE:
                     if (ignoreNegativeEffects && !effect.irremovable)
-                        return false;
+                        return true;
                     break;
                 case EValsBase.Impact.POSITIVE:
                     if (ignorePositiveEffects && !effect.irremovable)
-                        return false;
+                        return true;
                     break;
             }
 

@@ -54,10 +54,11 @@ namespace TypeDefs.Combat
             }
 
             float rndVal = (float)_rnd.NextDouble();
-            // _turn is never reset, so once past the length the counters reset on every call.
+            // Once past the length, a new window starts.
             if (_turn > _length)
             {
                 _goods = _tries = 0;
+                _turn = 1;
             }
 
             // With k above 1, missing hits raise p. With 2 hits still needed, 3 tries left and k

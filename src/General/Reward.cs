@@ -293,7 +293,7 @@ namespace TypeDefs.General
         }
 
         /// <summary>
-        /// Builds the chest list but always returns null, whatever it contains.
+        /// Writes chest ids joined by ','; null when there are none.
         /// </summary>
         public string GetChestsString()
         {
@@ -308,6 +308,7 @@ namespace TypeDefs.General
                         sb.Append(",");
                     }
                 }
+                return sb.ToString();
             }
             return null;
         }

@@ -44,9 +44,8 @@ namespace TypeDefs.Clans.Chat
         }
 
         /// <summary>
-        /// Runs without the chat lock. The donation is counted before the inventory call, so it is
-        /// recorded even when the donor's inventory refuses it; the reward is given only when that
-        /// call succeeds.
+        /// Runs without the chat lock. The donation is counted and the reward given only when the
+        /// donor's inventory gives the move.
         /// </summary>
         public bool DonateSM(UserProfile user, ClanSmRequest smReq, Resources.Resource reward)
         {
@@ -70,10 +69,10 @@ namespace TypeDefs.Clans.Chat
                 donateData = new ClanSmDonate(user.ID);
                 smReq.donators.Add(donateData.userID, donateData);
             }
-            donateData.Donate();
 
             if(user.Inventory.Donate(smReq.smUID))
             {
+                donateData.Donate();
                 user.Inventory.AddRes(reward);
             }
 

@@ -137,14 +137,13 @@ namespace TypeDefs.General.User
         }
 
         /// <summary>
-        /// Peek returns the front of the queue, which is the oldest kept payment, and it is not
-        /// truncated.
+        /// The newest kept payment, at the back of the queue; it is not truncated.
         /// </summary>
         private float Last()
         {
             if (paymentsInDollars != null && paymentsInDollars.Count > 0)
             {
-                return paymentsInDollars.Peek();
+                return paymentsInDollars.Last();
             }
             return -1;
         }
