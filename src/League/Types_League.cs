@@ -72,7 +72,7 @@ namespace TypeDefs.League
             {
                 if (item.Value.ratingReq <= rating) 
                 {
-                    if(result == null || item.Value.ratingReq > result.ratingReq)
+                    if(result == null || item.Value.ratingReq > result.ratingReq || result.ratingReq > rating)
                     {
                         result = item.Value;
                     }
