@@ -335,7 +335,8 @@ namespace TypeDefs.Combat
         }
 
         /// <summary>
-        /// owner is the ID of the fighter whose effect made the change, and aim is this fighter's ID.
+        /// owner is the ID of the fighter whose effect made the change, and aim is this
+        /// fighter's ID.
         /// </summary>
         public void ApplyEffectAffect(int owner, int deltaHP)
         {
