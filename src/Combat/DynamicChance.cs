@@ -32,9 +32,7 @@ namespace TypeDefs.Combat
             if (_k <= 0) { _k = 1f; }
             
 
-            // Uses the raw length rather than the clamped one, so a non-positive length gives a
-            // non-positive target.
-            _max = _baseChance * length * 0.01f;
+            _max = _baseChance * _length * 0.01f;
             _goods = 0;
             _tries = 0;
 

@@ -149,9 +149,9 @@ namespace TypeDefs.Shop.Sales
                         return currentSA;
                     }
 
-                    // Exact equality with either cost falls through every branch and continues, so
-                    // a value equal to a Cost may match the next pair or end in null.
-                    bool normal = currentSA.Cost < value && nextSA.Cost > value;
+                    // A value equal to either cost is at distance 0 from it, so that entry is
+                    // returned.
+                    bool normal = currentSA.Cost <= value && nextSA.Cost >= value;
                     if (true == normal)
                     {
                         a = (value - currentSA.Cost);

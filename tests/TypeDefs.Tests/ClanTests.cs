@@ -246,6 +246,12 @@ namespace TypeDefs.Tests
             Assert.Equal(2, summary.members);
             Assert.Equal(900, summary.clanXP.count);
 
+            ClanData newClan = new ClanData(new ClanInfo());
+            newClan.members.AddMember(Member(3, ClanMember.Role.LEADER));
+            ShortClanInfo newSummary = new ShortClanInfo(newClan);
+            Assert.Equal(1, newSummary.members);
+            Assert.Equal(0, newSummary.progress);
+
             clan.baseData.Edit(new ClanBaseData() { uid = 99, name = "Bears", description = "open to all", type = ClansGeneralInfo.ClanType.BY_REQUEST, reqRating = 300, icon = new StringPair() { first = "bear", second = "blue" } });
             Assert.Equal(7, clan.baseData.uid);
             Assert.Equal("Wolves", clan.baseData.name);

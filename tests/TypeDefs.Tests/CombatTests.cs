@@ -358,6 +358,12 @@ namespace TypeDefs.Tests
                 Assert.Equal(2, hits);
             }
 
+            DynamicChance always = new DynamicChance(100, 0, 1);
+            for (int i = 0; i < 20; i++)
+            {
+                Assert.True(always.Chance());
+            }
+
             DynamicChance blocked = new DynamicChance(30, 5, 1);
             for (int i = 0; i < 20; i++)
             {

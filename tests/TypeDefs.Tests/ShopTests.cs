@@ -39,6 +39,12 @@ namespace TypeDefs.Tests
             Assert.Equal("S2", info.GetInfo(1f, out index).UID);
             Assert.Equal("S10", info.GetInfo(50f, out index).UID);
             Assert.Equal(2, index);
+            Assert.Equal("S2", info.GetInfo(2f, out index).UID);
+            Assert.Equal(0, index);
+            Assert.Equal("S6", info.GetInfo(6f, out index).UID);
+            Assert.Equal(1, index);
+            Assert.Equal("S10", info.GetInfo(10f, out index).UID);
+            Assert.Equal(2, index);
             Assert.Null(new AdaptiveSalesInfo() { sales = new List<SaleInfo>() { Sale("S2", 2) } }.GetInfo(5f, out index));
             Assert.Equal(-1, index);
 

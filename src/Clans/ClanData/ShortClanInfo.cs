@@ -39,7 +39,7 @@ namespace TypeDefs.Clans.ClanData
                     clanXP = data.baseData.clanXP;
                 }
 
-                if (data.eventProgress != null)
+                if (data.eventProgress != null && data.eventProgress.progress != null)
                 {
                     progress = data.eventProgress.progress.count;
                 }
