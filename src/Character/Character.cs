@@ -252,7 +252,7 @@ namespace TypeDefs.Character
                 str += m.ToString() + '\n';
             }
 
-            return string.Format("Character: {0} + \n + {1}", _baseInfo.uid, str);
+            return string.Format("Character: {0}\n{1}", _baseInfo.uid, str);
         }
     }
 

@@ -7,7 +7,8 @@ namespace TypeDefs.Combat
 {
     /// <summary>
     /// Per-fighter mutable battle state that is serialized; the back reference and random source
-    /// are not serialized, so they are null after deserialization.
+    /// are not serialized, so they are null after deserialization; the random source is made again
+    /// when first needed.
     /// </summary>
     [Serializable]
 	public class CombatCharacterState : Serializable<CombatCharacterState>
@@ -99,14 +100,17 @@ namespace TypeDefs.Combat
         }
 
         /// <summary>
-        /// Returns null on an empty hand. The index is uniform over 0 to Count-1. _rnd is null
-        /// after deserialization.
+        /// Returns null on an empty hand. The index is uniform over 0 to Count-1.
         /// </summary>
         public SMBase RemoveRandomSpecial()
         {
             int count = specialsHand.Count;
             if (count > 0)
             {
+                if (_rnd == null)
+                {
+                    _rnd = new Random();
+                }
                 int rndIndex = _rnd.Next(0, count);
                 SMBase specail = specialsHand[rndIndex];
                 specialsHand.RemoveAt(rndIndex);

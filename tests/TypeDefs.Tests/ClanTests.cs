@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
 using TypeDefs.Character;
 using TypeDefs.Clans;
 using TypeDefs.Clans.Chat;
@@ -18,6 +21,19 @@ namespace TypeDefs.Tests
         static UserProfile User(long id)
         {
             return new UserProfile("imei-" + id) { ID = id, Name = "Player" + id };
+        }
+
+        /// <summary>
+        /// Stores a value and reads it back as a stored or sent one is: [NonSerialized] fields are
+        /// left out and no constructor runs.
+        /// </summary>
+        internal static T RoundTrip<T>(T value)
+        {
+            DataContractSerializer serializer = new DataContractSerializer(typeof(T));
+            MemoryStream stream = new MemoryStream();
+            serializer.WriteObject(stream, value);
+            stream.Position = 0;
+            return (T)serializer.ReadObject(stream);
         }
 
         [Fact]
@@ -66,6 +82,27 @@ namespace TypeDefs.Tests
             Assert.Equal(2, requester.Inventory.GetSmAmount("STAB"));
             Assert.Equal(0, req.unclaimed);
             Assert.False(chat.ClaimAllDonates(requester));
+
+            // Two donors' threads give while the requester claims: every donation is claimed once.
+            ClanSmRequest busy = new ClanSmRequest(requester.ID, "SLASH", 100000, 5, 8, "A");
+            chat.AddMessage(busy);
+            List<UserProfile> givers = new List<UserProfile>();
+            for (int id = 10; id < 1010; id++)
+            {
+                givers.Add(User(id));
+                givers[givers.Count - 1].Inventory.AddSM("SLASH", 5);
+            }
+            Action<int> donate = first =>
+            {
+                for (int i = first; i < givers.Count; i += 2)
+                    for (int k = 0; k < 5; k++) Assert.True(chat.DonateSM(givers[i], busy, reward));
+            };
+            Task[] donors = { Task.Factory.StartNew(() => donate(0), TaskCreationOptions.LongRunning),
+                Task.Factory.StartNew(() => donate(1), TaskCreationOptions.LongRunning) };
+            while (!Task.WhenAll(donors).IsCompleted) chat.ClaimAllDonates(requester);
+            Task.WaitAll(donors);
+            chat.ClaimAllDonates(requester);
+            Assert.Equal(5000, requester.Inventory.GetSmAmount("SLASH"));
         }
 
         [Fact]
@@ -77,7 +114,7 @@ namespace TypeDefs.Tests
             ClanSmRequest req = new ClanSmRequest(requester.ID, "STAB", 3, 2, 8, "A");
             chat.AddMessage(req);
 
-            chat.DonateSM(donor, req, new Resource(ResType.GOLD, 10, -1));
+            Assert.False(chat.DonateSM(donor, req, new Resource(ResType.GOLD, 10, -1)));
             Assert.Equal(0, req.recd);
             Assert.Equal(500, donor.Inventory.GetResCount(ResType.GOLD));
             Assert.False(chat.ClaimAllDonates(requester));
@@ -190,6 +227,11 @@ namespace TypeDefs.Tests
             Assert.True(reward.CanClaimReward(2));
             Assert.False(reward.CanClaimReward(3));
             Assert.False(new ClanRewardData().CanClaimReward(2));
+
+            // The list of who may still claim survives being stored and read back.
+            ClanRewardData stored = RoundTrip(reward);
+            Assert.True(stored.CanClaimReward(2));
+            Assert.False(stored.CanClaimReward(1));
         }
 
         [Fact]

@@ -253,6 +253,9 @@ namespace TypeDefs.Tests
             Assert.Equal(6, cc.Hand.Count);
             cc.RemoveRandomSpecial();
             Assert.Equal(5, cc.Hand.Count);
+            CombatCharacterState stored = ClanTests.RoundTrip(cc.state);
+            Assert.NotNull(stored.RemoveRandomSpecial());
+            Assert.Equal(4, stored.specialsHand.Count);
             Assert.Equal(1f, cc.AverageSmLevel);
 
             List<int> manaEvents = new List<int>();

@@ -235,11 +235,11 @@ namespace TypeDefs.Tests
             UserPurchasesState state = new UserPurchasesState();
             Assert.Equal(-1f, state.GetADOfferCost());
             Assert.False(state.IsPayingUser());
-            foreach (float pay in new[] { 9.99f, 4.99f, 19.99f, 19.99f }) state.AddPayment(pay);
+            foreach (float pay in new[] { 9.99f, 4.99f, 19.99f, 19.99f, 5.5f }) state.AddPayment(pay);
 
-            Assert.Equal(19f, state.GetADOfferCost());
+            Assert.Equal(5f, state.GetADOfferCost());
             state.adaptiveProfitLevel = 2;
-            Assert.Equal(19.99f, state.GetADOfferCost());
+            Assert.Equal(19f, state.GetADOfferCost());
             state.AddPayment(4.99f);
             state.AddPayment(4.5f);
             state.adaptiveProfitLevel = 1;

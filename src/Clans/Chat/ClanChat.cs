@@ -44,40 +44,44 @@ namespace TypeDefs.Clans.Chat
         }
 
         /// <summary>
-        /// Runs without the chat lock. The donation is counted and the reward given only when the
-        /// donor's inventory gives the move.
+        /// Runs under the chat lock, like ClaimAllDonates. The donation is counted, the reward given
+        /// and true returned only when the donor's inventory gives the move.
         /// </summary>
         public bool DonateSM(UserProfile user, ClanSmRequest smReq, Resources.Resource reward)
         {
-            ClanSmDonate donateData = null;
-            if (smReq.donators == null)
+            lock (_lock)
             {
-                smReq.donators = new Dictionary<long, ClanSmDonate>();
-            }
-            if (smReq.donators.ContainsKey(user.ID))
-            {
-                donateData = smReq.donators[user.ID];
-                // Per-user cap: a donor with maxDonatePerUser donations already is refused and
-                // nothing changes.
-                if (donateData.amount >= smReq.maxDonatePerUser)
+                ClanSmDonate donateData = null;
+                if (smReq.donators == null)
                 {
-                    return false;
+                    smReq.donators = new Dictionary<long, ClanSmDonate>();
                 }
-            }
-            else
-            {
-                donateData = new ClanSmDonate(user.ID);
-                smReq.donators.Add(donateData.userID, donateData);
-            }
+                if (smReq.donators.ContainsKey(user.ID))
+                {
+                    donateData = smReq.donators[user.ID];
+                    // Per-user cap: a donor with maxDonatePerUser donations already is refused and
+                    // nothing changes.
+                    if (donateData.amount >= smReq.maxDonatePerUser)
+                    {
+                        return false;
+                    }
+                }
+                else
+                {
+                    donateData = new ClanSmDonate(user.ID);
+                    smReq.donators.Add(donateData.userID, donateData);
+                }
 
-            if(user.Inventory.Donate(smReq.smUID))
-            {
-                donateData.Donate();
-                user.Inventory.AddRes(reward);
-            }
+                bool donated = user.Inventory.Donate(smReq.smUID);
+                if(donated)
+                {
+                    donateData.Donate();
+                    user.Inventory.AddRes(reward);
+                }
 
-            smReq.Update();
-            return true;
+                smReq.Update();
+                return donated;
+            }
         }
 
         /// <summary>

@@ -12,11 +12,6 @@ namespace TypeDefs.Clans.ClanData
     {
         public ChestInfo.ChestType chestReward;
         public int currentLevel;
-        /// <summary>
-        /// The list is excluded from serialization, so after a round trip it is null and
-        /// CanClaimReward returns false for everyone.
-        /// </summary>
-        [NonSerialized]
         public List<long> whoClaimedReward;
 
         public ClanRewardData() { }

@@ -137,13 +137,13 @@ namespace TypeDefs.General.User
         }
 
         /// <summary>
-        /// The newest kept payment, at the back of the queue; it is not truncated.
+        /// The newest kept payment, at the back of the queue, truncated like Average.
         /// </summary>
         private float Last()
         {
             if (paymentsInDollars != null && paymentsInDollars.Count > 0)
             {
-                return paymentsInDollars.Last();
+                return (int)paymentsInDollars.Last();
             }
             return -1;
         }
